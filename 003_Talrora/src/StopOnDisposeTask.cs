@@ -3,7 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
 
-namespace Talrora
+namespace Talrora.Common
 {
     /// <summary>
     /// Runs an action repeatedly on a background task until disposed, pausing WaitTime milliseconds

@@ -1,0 +1,9 @@
+namespace Talrora.Barcode
+{
+    public enum BarcodeType
+    {
+        Unknown,
+        Ean8,
+        Ean13
+    }
+}

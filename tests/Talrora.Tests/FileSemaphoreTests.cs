@@ -1,0 +1,56 @@
+using Talrora.Semaphore;
+
+namespace Talrora.Tests;
+
+public sealed class FileSemaphoreTests : IDisposable
+{
+    private readonly string m_root = Path.Combine(Path.GetTempPath(), $"locks-{Guid.NewGuid():N}");
+    private readonly FileSemaphore m_semaphore;
+
+    public FileSemaphoreTests() => m_semaphore = new FileSemaphore(m_root);
+
+    public void Dispose()
+    {
+        m_semaphore.Dispose();
+        Directory.Delete(m_root, true);
+    }
+
+    [Fact]
+    public void A_lock_is_a_file_under_the_root_named_relative_to_it_and_release_deletes_it()
+    {
+        Assert.True(m_semaphore.AcquireLock(Path.Combine("till", "drawer"), 0));
+        Assert.True(File.Exists(Path.Combine(m_root, "till", "drawer")));
+        Assert.Equal(new[] { Path.Combine("till", "drawer") }, m_semaphore.LockNames);
+        Assert.True(m_semaphore.Acquired(Path.Combine("till", "drawer")));
+
+        m_semaphore.ReleaseLock(Path.Combine("till", "drawer"));
+        Assert.False(File.Exists(Path.Combine(m_root, "till", "drawer")));
+        Assert.Empty(m_semaphore.LockNames);
+    }
+
+    [Fact]
+    public void Acquiring_several_names_is_all_or_nothing()
+    {
+        // A name below a plain file can never be created, so the set fails at its second name.
+        File.WriteAllText(Path.Combine(m_root, "blocked"), "");
+
+        Assert.False(m_semaphore.AcquireLock(new[] { "first", Path.Combine("blocked", "second") }, 0));
+        Assert.Empty(m_semaphore.LockNames);
+        Assert.False(File.Exists(Path.Combine(m_root, "first")));
+
+        Assert.True(m_semaphore.AcquireLock(new[] { "first", "second" }, 0));
+        Assert.Equal(new[] { "first", "second" }, m_semaphore.LockNames);
+    }
+
+    [Fact]
+    public void The_critical_section_is_reentrant_and_released_by_the_outermost_leave()
+    {
+        var critical = Path.Combine(m_root, "Critical");
+        Assert.True(m_semaphore.EnterCriticalSection(0));
+        Assert.True(m_semaphore.EnterCriticalSection(0));
+        m_semaphore.LeaveCriticalSection();
+        Assert.True(File.Exists(critical));
+        m_semaphore.LeaveCriticalSection();
+        Assert.False(File.Exists(critical));
+    }
+}
