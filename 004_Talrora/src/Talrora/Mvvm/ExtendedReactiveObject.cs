@@ -8,11 +8,11 @@ namespace Talrora.Mvvm
 {
     public class ExtendedReactiveObject : ReactiveObject, IActivatableViewModel, IDisposable
     {
-        protected readonly CompositeDisposable ObjectDisposables;
+        protected readonly CompositeDisposable ObjectDisposables = new();
 
-        private readonly ConcurrentDictionary<string, object> m_propertyBag;
+        private readonly ConcurrentDictionary<string, object> m_propertyBag = new();
 
-        ViewModelActivator IActivatableViewModel.Activator { get; }
+        ViewModelActivator IActivatableViewModel.Activator { get; } = new ViewModelActivator();
 
         public void Dispose()
         {

@@ -100,7 +100,7 @@ namespace Talrora.Mvvm.Navigation
             // Listeners receive the result before the view model is disposed, so they can still
             // read its state.
             subject!.OnNext(new ViewModelResultModel { ViewModel = viewModel, DialogResult = dialogResult });
-            viewModel.Dispose();
+            viewModel?.Dispose();
         }
 
         private void InternalSetCurrent(ExtendedReactiveObject viewModel, ISubject<ViewModelResultModel>? subject)
@@ -133,7 +133,7 @@ namespace Talrora.Mvvm.Navigation
             }
             else
             {
-                // When there is no current page yet, the null view model reaches InternalEndLife.
+                // When there is no current page yet, listeners get a result with a null view model.
                 InternalEndLife(currentViewModel!, m_currentViewModelSubject, ViewModelDialogResult.None);
             }
 
