@@ -12,13 +12,15 @@ namespace Talrora.Shop.Tests;
 /// </summary>
 internal static class Datagrams
 {
-    public static void Send(UdpPacket packet, int port)
+    public static void Send(UdpPacket packet, int port) => Send(packet, new IPEndPoint(IPAddress.Loopback, port));
+
+    public static void Send(UdpPacket packet, IPEndPoint target)
     {
         using var compressed = new MemoryStream();
         using (var gzip = new GZipStream(compressed, CompressionMode.Compress))
             gzip.Write(Encoding.ASCII.GetBytes(JsonSerializer.Serialize(packet)));
         using var sender = new UdpClient();
-        sender.Send(compressed.ToArray(), new IPEndPoint(IPAddress.Loopback, port));
+        sender.Send(compressed.ToArray(), target);
     }
 
     public static async Task<(UdpPacket Packet, IPEndPoint From)> ReceiveAsync(UdpClient client)
