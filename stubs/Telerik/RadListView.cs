@@ -74,9 +74,19 @@ public class RadListView : VerticalStackLayout
         Rebuild();
     }
 
+    /// <summary>
+    /// A collection changed on another thread is followed on the list's UI thread.
+    /// </summary>
     private void OnItemsChanged(object? sender, NotifyCollectionChangedEventArgs e)
     {
-        Rebuild();
+        if (Dispatcher is { IsDispatchRequired: true } dispatcher)
+        {
+            dispatcher.Dispatch(Rebuild);
+        }
+        else
+        {
+            Rebuild();
+        }
     }
 
     private void Rebuild()
