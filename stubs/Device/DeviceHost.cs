@@ -147,10 +147,11 @@ public sealed class DeviceHost
         }
         while (OnUi(() =>
         {
-            if (m_shownPage == CurrentPage) return false;
+            var page = CurrentPage;
+            if (m_shownPage == page) return false;
             m_shownPage?.SendDisappearing();
-            m_shownPage = CurrentPage;
-            m_shownPage.SendAppearing();
+            m_shownPage = page;
+            page.SendAppearing();
             return true;
         }));
     }

@@ -38,11 +38,8 @@ public sealed class WaiterTests : IClassFixture<WaiterFixture>
         Assert.IsType<CustomerOrderPage>(m_app.Device.CurrentPage);
     }
 
-    private static void AssertInOrder(string[] screen, params string[] lines)
-    {
-        var at = screen.Select((line, index) => (line, index)).Where(l => lines.Contains(l.line)).Select(l => l.line);
-        Assert.Equal(lines, at);
-    }
+    private static void AssertInOrder(string[] screen, params string[] lines) =>
+        Assert.Equal(lines, screen.Where(lines.Contains));
 
     [Fact]
     public void Start_migrates_the_settings_database_and_shows_the_start_page()
