@@ -31,15 +31,23 @@ public sealed class FileSemaphoreTests : IDisposable
     [Fact]
     public void Acquiring_several_names_is_all_or_nothing()
     {
-        // A name below a plain file can never be created, so the set fails at its second name.
+        // A name below a plain file can never be created, so that set fails at its second name;
+        // a folder can't be opened as a lock file, so that set throws at its second name.
         File.WriteAllText(Path.Combine(m_root, "blocked"), "");
+        Directory.CreateDirectory(Path.Combine(m_root, "cellar"));
+        Assert.True(m_semaphore.AcquireLock(new[] { "till" }, 0));
 
         Assert.False(m_semaphore.AcquireLock(new[] { "first", Path.Combine("blocked", "second") }, 0));
-        Assert.Empty(m_semaphore.LockNames);
+        Assert.Equal(new[] { "till" }, m_semaphore.LockNames);
         Assert.False(File.Exists(Path.Combine(m_root, "first")));
 
+        Assert.ThrowsAny<UnauthorizedAccessException>(() => m_semaphore.AcquireLock(new[] { "wine", "cellar" }, 0));
+        Assert.Equal(new[] { "till" }, m_semaphore.LockNames);
+        Assert.False(File.Exists(Path.Combine(m_root, "wine")));
+        Assert.True(File.Exists(Path.Combine(m_root, "till")));
+
         Assert.True(m_semaphore.AcquireLock(new[] { "first", "second" }, 0));
-        Assert.Equal(new[] { "first", "second" }, m_semaphore.LockNames);
+        Assert.Equal(new[] { "till", "first", "second" }, m_semaphore.LockNames);
     }
 
     [Fact]

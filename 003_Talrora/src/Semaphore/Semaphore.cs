@@ -191,11 +191,12 @@ namespace Talrora.Semaphore
                         {
                             if (!AcquireLock(name, timeout, recreateIntervalSeconds))
                             {
-                                ReleaseLock(LockNames);
+                                ReleaseLock(acquired.ToArray());
                                 result = false;
                                 break;
 
                             }
+                            acquired.Add(name);
 
                         }
 
