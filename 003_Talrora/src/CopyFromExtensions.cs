@@ -15,12 +15,12 @@ namespace Talrora
             Guard.ArgumentNotDefaultValue(source, nameof(source));
 
             // Properties come from the runtime type of target, so a derived instance copies its
-            // extra properties too, looked up by name on source.
+            // extra properties too, looked up by name on source; those source lacks keep their value.
             foreach (var targetField in target.GetType().GetProperties(BindingFlags.Instance | BindingFlags.SetField | BindingFlags.SetProperty | BindingFlags.Public))
             {
                 var sourceField = source.GetType().GetProperty(targetField.Name);
 
-                if ( targetField.CanWrite)
+                if ( targetField.CanWrite && sourceField != null)
                     targetField.SetValue(target, sourceField.GetValue(source,null),null);
                     
             }

@@ -102,7 +102,8 @@ namespace Talrora.Common
             }
 
             m_task = null;
-            
+            m_forceRunEvent.Dispose();
+            m_cancellationTokenSource.Dispose();
         }
 
     }

@@ -60,6 +60,12 @@ public class CommonTests
         cancellation.Cancel();
         sender.Send(new byte[] { 4 }, 1, target);
         Assert.Empty(await rest);
+
+        // A client closed while a receive is pending ends the stream.
+        var closedClient = new UdpClientShared(0, "127.0.0.1");
+        var ended = new UdpListener(closedClient).Start(CancellationToken.None).ToList().Timeout(TimeSpan.FromSeconds(5)).ToTask();
+        closedClient.Close();
+        Assert.Empty(await ended);
     }
 
     private class Item
@@ -69,6 +75,11 @@ public class CommonTests
         public string Label => $"{Name}:{Count}";
     }
 
+    private class LabelledItem : Item
+    {
+        public string Colour { get; set; }
+    }
+
     [Fact]
     public void CopyFrom_copies_writable_properties_and_rejects_null()
     {
@@ -76,6 +87,11 @@ public class CommonTests
         Assert.Same(target, target.CopyFrom(new Item { Name = "new", Count = 2 }));
         Assert.Equal("new:2", target.Label);
         Assert.Throws<ArgumentNullException>(() => target.CopyFrom(null));
+
+        // A derived target keeps what a base source lacks.
+        var derived = new LabelledItem { Name = "old", Colour = "red" };
+        derived.CopyFrom(new Item { Name = "new", Count = 3 });
+        Assert.Equal(("new:3", "red"), (derived.Label, derived.Colour));
     }
 
     [Fact]

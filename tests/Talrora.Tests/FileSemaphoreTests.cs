@@ -51,6 +51,15 @@ public sealed class FileSemaphoreTests : IDisposable
     }
 
     [Fact]
+    public void Health_follows_whether_the_root_folder_takes_files()
+    {
+        Assert.True(SpinWait.SpinUntil(() => m_semaphore.Healthy, 5000));
+        // Nobody can create a file in /proc, root included.
+        using var readOnly = new FileSemaphore("/proc/self");
+        Assert.False(SpinWait.SpinUntil(() => readOnly.Healthy, 500));
+    }
+
+    [Fact]
     public void The_critical_section_is_reentrant_and_released_by_the_outermost_leave()
     {
         var critical = Path.Combine(m_root, "Critical");

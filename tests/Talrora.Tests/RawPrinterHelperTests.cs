@@ -61,7 +61,7 @@ public sealed class RawPrinterHelperTests : IDisposable
     public void An_unknown_printer_fails_and_nothing_is_written()
     {
         Assert.False(SendBytes("Kitchen", Receipt));
-        Assert.True(RawPrinterHelper.SendStringToPrinter("Kitchen", "x"));
+        Assert.False(RawPrinterHelper.SendStringToPrinter("Kitchen", "x"));
         Assert.Single(Directory.GetFileSystemEntries(m_spool));
         Assert.Empty(Directory.GetFiles(m_printer));
     }

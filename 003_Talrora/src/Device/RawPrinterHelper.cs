@@ -97,8 +97,8 @@ namespace Talrora.Device
         // Returns true on success, false on failure.
         public static bool SendFileToPrinter(string szPrinterName, string szFileName)
         {
-            // Open the file.
-            FileStream fs = new FileStream(szFileName, FileMode.Open);
+            // Open the file for reading only, so a read-only file can be printed too.
+            FileStream fs = new FileStream(szFileName, FileMode.Open, FileAccess.Read);
             // Create a BinaryReader on the file.
             BinaryReader br = new BinaryReader(fs);
             // The whole file is read into memory, so its length must fit in an Int32.
@@ -108,21 +108,27 @@ namespace Talrora.Device
             IntPtr pUnmanagedBytes = new IntPtr(0);
             int nLength;
             
-            nLength = Convert.ToInt32(fs.Length);
-            // Read contents of the file into the array.
-            bytes = br.ReadBytes(nLength);
-            // Allocate some unmanaged memory for those bytes.
-            pUnmanagedBytes = Marshal.AllocCoTaskMem(nLength);
-            // Copy the managed byte array into the unmanaged array.
-            Marshal.Copy(bytes, 0, pUnmanagedBytes, nLength);
-            // Send the unmanaged bytes to the printer.
-            bSuccess = SendBytesToPrinter(szPrinterName, pUnmanagedBytes, nLength);
-            // Free the unmanaged memory that you allocated earlier.
-            Marshal.FreeCoTaskMem(pUnmanagedBytes);
-            // Close the file.
-            fs.Close();
-            fs.Dispose();
-            fs = null;
+            try
+            {
+                nLength = Convert.ToInt32(fs.Length);
+                // Read contents of the file into the array.
+                bytes = br.ReadBytes(nLength);
+                // Allocate some unmanaged memory for those bytes.
+                pUnmanagedBytes = Marshal.AllocCoTaskMem(nLength);
+                // Copy the managed byte array into the unmanaged array.
+                Marshal.Copy(bytes, 0, pUnmanagedBytes, nLength);
+                // Send the unmanaged bytes to the printer.
+                bSuccess = SendBytesToPrinter(szPrinterName, pUnmanagedBytes, nLength);
+            }
+            finally
+            {
+                // Free the unmanaged memory that you allocated earlier, and close the file, also
+                // when reading or sending throws.
+                Marshal.FreeCoTaskMem(pUnmanagedBytes);
+                fs.Close();
+                fs.Dispose();
+                fs = null;
+            }
             
             return bSuccess;
         }   // SendFileToPrinter()
@@ -139,10 +145,10 @@ namespace Talrora.Device
             // the string to ANSI text.
             pBytes = Marshal.StringToCoTaskMemAnsi(szString);
             // Send the converted ANSI string to the printer.
-            SendBytesToPrinter(szPrinterName, pBytes, dwCount);
+            bool bSuccess = SendBytesToPrinter(szPrinterName, pBytes, dwCount);
             Marshal.FreeCoTaskMem(pBytes);
-            // Always returns true; the result of SendBytesToPrinter is ignored.
-            return true;
+            // Returns the result of SendBytesToPrinter: false for an unknown printer or a rejected job.
+            return bSuccess;
         }
     }
 }

@@ -58,10 +58,9 @@ namespace Talrora.Providers
 
         private void Dispose(bool disposing)
         {
-            m_serialDevice.Dispose();
-
-            if(!disposing)
+            if(disposing)
             {
+                m_serialDevice.Dispose();
                 m_barcodeSubject.Dispose();
             }
         }

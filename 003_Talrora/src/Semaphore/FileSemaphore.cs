@@ -34,7 +34,8 @@ namespace Talrora.Semaphore
             RootFolder = Path.GetFullPath(folder);
             Directory.CreateDirectory(RootFolder);
 
-            m_restoreLostLocks = new Thread(LostLocksThreadMain);
+            // A background thread, so an instance never disposed does not keep the process alive.
+            m_restoreLostLocks = new Thread(LostLocksThreadMain) { IsBackground = true };
             m_restoreLostLocks.Start();
         }
 
@@ -59,7 +60,7 @@ namespace Talrora.Semaphore
         {
             // Names are relative to RootFolder. For example, "C:\locks\a\b" under "C:\locks" gives
             // "a\b".
-            get { return m_locks.Select(lockinfo => lockinfo.FileName.Substring(RootFolder.Length + 1)).ToArray(); }
+            get { lock (m_locks) return m_locks.Select(lockinfo => Path.GetRelativePath(RootFolder, lockinfo.FileName)).ToArray(); }
         }
 
         private void LostLocksThreadMain()
@@ -104,6 +105,9 @@ namespace Talrora.Semaphore
 
                 if (healthy)
                 {
+                    // Callers add and remove locks on their own threads, so the list is read under
+                    // its lock.
+                    lock (m_locks)
                     foreach (var info in m_locks)
                     {
                         try
@@ -118,8 +122,9 @@ namespace Talrora.Semaphore
                                 {
                                     // The old handle must be closed first. It shares only Read, so
                                     // a second ReadWrite open would fail.
+                                    // A failed reopen leaves the closed stream in place, so the
+                                    // lock can still be released and the next pass tries again.
                                     info.Stream?.Dispose();
-                                    info.Stream = null;
                                 }
                                 catch { }
 
@@ -135,9 +140,7 @@ namespace Talrora.Semaphore
 
                 Healthy = healthy;
             }
-            catch (Exception) { }
-
-            Healthy = true;
+            catch (Exception) { Healthy = false; }
         }
 
         /// <summary>
@@ -165,7 +168,7 @@ namespace Talrora.Semaphore
 
                     DateTime lastCreatedAt = recreateSeconds == 0 ? DateTime.MaxValue : DateTime.Now.AddSeconds(recreateSeconds);
 
-                    m_locks.Add(new LockInfo { FileName = filename, RecreateSeconds = recreateSeconds, ReCreateAt = lastCreatedAt, Stream = stream });
+                    lock (m_locks) m_locks.Add(new LockInfo { FileName = filename, RecreateSeconds = recreateSeconds, ReCreateAt = lastCreatedAt, Stream = stream });
                     retval = true;
                 }
                 catch (IOException)
@@ -192,27 +195,30 @@ namespace Talrora.Semaphore
                 throw new NullReferenceException($"FileSemaphore ReleaseLock: m_locks is null");
             }
 
-            // Every entry scanned must have a stream, or Find throws before a match is reached.
-            var streamInfo = m_locks.Find(s =>
+            lock (m_locks)
             {
-                if (s == null)
+                // Every entry scanned must have a stream, or Find throws before a match is reached.
+                var streamInfo = m_locks.Find(s =>
                 {
-                    throw new NullReferenceException($"FileSemaphore ReleaseLock: Find streaminfo is null");
-                }
-                if (s.Stream == null)
+                    if (s == null)
+                    {
+                        throw new NullReferenceException($"FileSemaphore ReleaseLock: Find streaminfo is null");
+                    }
+                    if (s.Stream == null)
+                    {
+                        throw new NullReferenceException($"FileSemaphore ReleaseLock: Find stream reference is null");
+                    }
+                    // The name must be the same string used to acquire the lock.
+                    return s.FileName.Equals(Path.Combine(RootFolder, name));
+                });
+                if (streamInfo != null)
                 {
-                    throw new NullReferenceException($"FileSemaphore ReleaseLock: Find stream reference is null");
+                    // The handle is closed before File.Delete, since it does not share delete access.
+                    streamInfo.Stream.Close();
+                    m_locks.Remove(streamInfo);
+                    File.Delete(streamInfo.FileName);
+                    streamInfo.Stream.Dispose();
                 }
-                // The name must be the same string used to acquire the lock.
-                return s.FileName.Equals(Path.Combine(RootFolder, name));
-            });
-            if (streamInfo != null)
-            {
-                // The handle is closed before File.Delete, since it does not share delete access.
-                streamInfo.Stream.Close();
-                m_locks.Remove(streamInfo);
-                File.Delete(streamInfo.FileName);
-                streamInfo.Stream.Dispose();
             }
         }
 

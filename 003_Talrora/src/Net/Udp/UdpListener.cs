@@ -53,9 +53,22 @@ namespace Talrora.Net.Udp
         /// </summary>
         void ReceiveUdpMessage(IAsyncResult ar)
         {
-            // EndReceive overwrites this with the sender's endpoint.
-            IPEndPoint remote = new IPEndPoint(IPAddress.Any, ((IPEndPoint)m_UdpClient.Client.LocalEndPoint).Port);
-            byte[] buffer = m_UdpClient.EndReceive(ar, ref remote);
+            IPEndPoint remote;
+            byte[] buffer;
+            try
+            {
+                // EndReceive overwrites this with the sender's endpoint.
+                remote = new IPEndPoint(IPAddress.Any, ((IPEndPoint)m_UdpClient.Client.LocalEndPoint).Port);
+                buffer = m_UdpClient.EndReceive(ar, ref remote);
+            }
+            catch (Exception)
+            {
+                // A closed client (its socket is gone) or a socket error ends the stream, as
+                // cancellation does in Listen.
+                m_receive.OnCompleted();
+                m_Running = false;
+                return;
+            }
 
             if (!m_cancellationToken.IsCancellationRequested)
             {
