@@ -102,6 +102,8 @@ namespace Talrora.Mvvm
         {
             if (!m_disposedValue)
             {
+                // Stops the refresh runs even while handles returned by Start are still held.
+                m_taskRunner?.Dispose();
                 m_disposables.Dispose();
 
                 m_disposedValue = true;

@@ -90,6 +90,8 @@ namespace Talrora.Mvvm
                 }
 
                 m_task = null;
+                m_forceRunEvent.Dispose();
+                m_cancellationTokenSource.Dispose();
             }
         }
     }
