@@ -48,7 +48,7 @@ public class UdpCache : IUdpCache
         m_logger.LogInformation($"{nameof(UdpCache)}.{nameof(Dispose)}()");
         m_cancellationTokenSource.Cancel();
         m_waitNextRunEvent.Set();
-        m_retrieveTask.Wait(MaxQueueSize);
+        m_retrieveTask?.Wait(MaxQueueSize);
         m_compositeDisposable.Dispose();
         m_compositeDisposable.Clear();
     }
@@ -81,12 +81,20 @@ public class UdpCache : IUdpCache
                         break;
                     }
 
-                    await processPacket(packet);
+                    try
+                    {
+                        await processPacket(packet);
+                    }
+                    catch (Exception ex)
+                    {
+                        // One failing packet is logged and the loop goes on with the next.
+                        m_logger.LogError(ex, $"Processing packet {packet.Signature} failed: {ex.Message}");
+                    }
                 }
 
                 WaitHandle.WaitAny(new WaitHandle[] {m_cancellationTokenSource.Token.WaitHandle, m_waitNextRunEvent},
                     WaitBetweenRuns);
             }
-        });
+        }).Unwrap();
     }
 }

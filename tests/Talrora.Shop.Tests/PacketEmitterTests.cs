@@ -54,5 +54,21 @@ public class PacketEmitterTests
         Assert.Equal("again", await NextPayload(group));
         emitter.ClearRepeated();
         await AssertSilent(group);
+
+        // Repeats removed while a pass goes through them leave the emitter running.
+        Exception error = null;
+        using (emitter.Connect().Subscribe(_ => { }, e => error = e))
+            for (var round = 0; round < 50; round++)
+            {
+                for (var i = 0; i < 50; i++) emitter.AddRepeated(Guid.NewGuid(), TimeSpan.Zero, UdpPacketSignature.MachineStatus, "many");
+                await NextPayload(group);
+                emitter.ClearRepeated();
+            }
+        Assert.Null(error);
+
+        // Disposing closes its socket, so the port can be bound again without sharing it.
+        group.Dispose();
+        emitter.Dispose();
+        using var again = new UdpClient(new IPEndPoint(IPAddress.Parse(lan), Port));
     }
 }

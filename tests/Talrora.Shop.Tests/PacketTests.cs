@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using Microsoft.Extensions.Logging.Abstractions;
@@ -29,6 +31,8 @@ public class PacketTests
         var all = listener.Connect().Take(2).ToList().Timeout(TimeSpan.FromSeconds(5)).ToTask();
         var status = listener.Connect(UdpPacketSignature.MachineStatus).FirstAsync().Timeout(TimeSpan.FromSeconds(5)).ToTask();
 
+        // A datagram that is not a packet is dropped and the listener goes on.
+        using (var raw = new UdpClient()) raw.Send(new byte[] { 1, 2, 3 }, new IPEndPoint(IPAddress.Loopback, 41101));
         Datagrams.Send(new UdpPacket(Other, "till", "ignored"), 41101);
         Datagrams.Send(new UdpPacket(UdpPacketSignature.MachineStatus, "till", new[] { new Node("till", "10.0.0.5") }), 41101);
 
@@ -41,14 +45,18 @@ public class PacketTests
     public async Task UdpCache_hands_the_packets_of_its_signatures_to_the_processor_in_order_until_disposed()
     {
         using var listener = Listener(41102);
+        new UdpCache(listener, NullLogger<UdpCache>.Instance).Dispose();
         var cache = new UdpCache(listener, NullLogger<UdpCache>.Instance);
         var processed = new List<string>();
-        var third = new TaskCompletionSource();
+        var started = new SemaphoreSlim(0);
         cache.Start(async p =>
         {
-            await Task.Yield();
-            processed.Add(p.GetPayload<string>());
-            if (processed.Count == 3) third.SetResult();
+            var payload = p.GetPayload<string>();
+            started.Release();
+            await Task.Delay(payload == "c" ? 300 : 1);
+            processed.Add(payload);
+            // A packet that fails leaves the later ones to be processed.
+            if (payload == "a") throw new InvalidOperationException(payload);
         }, UdpPacketSignature.MachineStatus);
 
         foreach (var payload in new[] { "a", "b", "c" })
@@ -56,10 +64,11 @@ public class PacketTests
             Datagrams.Send(new UdpPacket(UdpPacketSignature.MachineStatus, "till", payload), 41102);
             Datagrams.Send(new UdpPacket(Other, "till", "other"), 41102);
         }
-        await third.Task.WaitAsync(TimeSpan.FromSeconds(5));
+        // Disposing while "c" is processed waits for it.
+        for (var i = 0; i < 3; i++) Assert.True(await started.WaitAsync(TimeSpan.FromSeconds(5)));
+        cache.Dispose();
         Assert.Equal(new[] { "a", "b", "c" }, processed);
 
-        cache.Dispose();
         Datagrams.Send(new UdpPacket(UdpPacketSignature.MachineStatus, "till", "late"), 41102);
         await Task.Delay(300);
         Assert.Equal(3, processed.Count);

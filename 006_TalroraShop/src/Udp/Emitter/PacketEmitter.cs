@@ -66,6 +66,9 @@ public sealed class PacketEmitter : IPacketEmitter
         if (!disposedValue)
         {
             Stop(m_cancellationTokenSource.Token);
+            m_udpClientShared.Dispose();
+            m_cancellationTokenSource.Dispose();
+            m_healthSubject?.Dispose();
             disposedValue = true;
         }
     }
@@ -83,7 +86,8 @@ public sealed class PacketEmitter : IPacketEmitter
 
     public IObservable<EmitterHealth> Connect()
     {
-        return Observable.Create<EmitterHealth>(o => { return m_healthSubject.Subscribe(o); });
+        // Once the emitter task has ended there is no subject, and a subscriber just completes.
+        return Observable.Create<EmitterHealth>(o => { return (m_healthSubject ?? Observable.Empty<EmitterHealth>()).Subscribe(o); });
     }
 
     #endregion
@@ -176,7 +180,6 @@ public sealed class PacketEmitter : IPacketEmitter
                     try
                     {
                         await SendDataAsync(queueItem.Signature, queueItem.Payload);
-                        healthy = true;
                     }
                     catch (Exception e)
                     {
@@ -187,9 +190,9 @@ public sealed class PacketEmitter : IPacketEmitter
                 }
 
                 //Then send repeated queueitems
-                foreach (var key in m_packetEmitterRepeatedItems.Keys)
+                // Values is a snapshot of the items, so one removed meanwhile is still at hand.
+                foreach (var item in m_packetEmitterRepeatedItems.Values)
                 {
-                    var item = m_packetEmitterRepeatedItems[key];
                     if (item.NeedSending)
                     {
                         var sent = DateTime.UtcNow;

@@ -93,16 +93,24 @@ public class PacketListener : IPacketListener
                 .Subscribe(d =>
                 {
                     UdpPacket? packet;
-                    using (var ms = new MemoryStream(d.Data))
-                    using (var dataMs = new MemoryStream())
+                    try
                     {
-                        using (var gzip = new System.IO.Compression.GZipStream(ms,
-                                   System.IO.Compression.CompressionMode.Decompress, true))
+                        using (var ms = new MemoryStream(d.Data))
+                        using (var dataMs = new MemoryStream())
                         {
-                            gzip.CopyTo(dataMs);
-                        }
+                            using (var gzip = new System.IO.Compression.GZipStream(ms,
+                                       System.IO.Compression.CompressionMode.Decompress, true))
+                            {
+                                gzip.CopyTo(dataMs);
+                            }
 
-                        packet = JsonSerializer.Deserialize<UdpPacket?>(Encoding.ASCII.GetString(dataMs.ToArray()));
+                            packet = JsonSerializer.Deserialize<UdpPacket?>(Encoding.ASCII.GetString(dataMs.ToArray()));
+                        }
+                    }
+                    catch (Exception e) when (e is InvalidDataException || e is JsonException)
+                    {
+                        // A datagram that is not gzip-compressed JSON is dropped, and listening goes on.
+                        return;
                     }
 
                     m_packetSubject.OnNext(packet);
