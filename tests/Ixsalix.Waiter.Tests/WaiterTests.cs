@@ -59,8 +59,13 @@ public sealed class WaiterTests : IClassFixture<WaiterFixture>
     {
         OpenOrderPage();
         Assert.Contains("Geen tafel", Screen);
+        var order = (CustomerOrderViewModel)m_app.Device.CurrentPage.BindingContext;
         m_app.Device.Back();
         Assert.IsType<MainPage>(m_app.Device.CurrentPage);
+
+        // Once the page is gone its view model no longer follows the basket.
+        m_app.Device.Run(() => m_basket.TableModel = new TableModel { Name = "Tafel 9" });
+        Assert.Equal("Geen tafel", order.CurrentTable);
     }
 
     [Fact]

@@ -55,8 +55,9 @@ public sealed class CustomerOrderViewModel : MauiReactiveObject
             machineNodeCache.Start().DisposeWith(disposables);
 
             // Shows "Geen tafel" while the basket has no table, so the header is never empty.
-            _ = productBasket.WhenAnyValue(s => s.TableModel)
-                .Subscribe(s => CurrentTable = s?.Name ?? "Geen tafel");
+            productBasket.WhenAnyValue(s => s.TableModel)
+                .Subscribe(s => CurrentTable = s?.Name ?? "Geen tafel")
+                .DisposeWith(disposables);
 
             Disposable.Empty.DisposeWith(disposables);
         });
