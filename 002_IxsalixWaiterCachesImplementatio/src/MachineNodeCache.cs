@@ -58,11 +58,10 @@ public sealed class MachineNodeCache: DynamicCacheBase<MachineNodeModel, string>
         var nodes = new List<MachineNodeModel>();
 
         // Each refresh empties the queue, so a node appears in the result only if a packet for it
-        // arrived since the last refresh.
-        while (m_queue.TryDequeue(out var packetModel))
+        // arrived since the last refresh. Cancellation is checked before a packet is taken, so
+        // none is lost.
+        while (!cancellationToken.IsCancellationRequested && m_queue.TryDequeue(out var packetModel))
         {
-            if (cancellationToken.IsCancellationRequested)
-                break;
             try
             {
                 MachineNodeModel[] backendNodes = packetModel.GetPayload<MachineNodeModel[]>();
@@ -93,8 +92,9 @@ public sealed class MachineNodeCache: DynamicCacheBase<MachineNodeModel, string>
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                m_logger.LogError(ex, $"Reading machine nodes from a packet of {packetModel.TerminalName} failed: {ex.Message}");
             }
         }
 
