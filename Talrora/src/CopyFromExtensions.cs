@@ -16,12 +16,12 @@ namespace Talrora
 
             // Properties come from the runtime type of target, so a derived instance copies its
             // extra properties too, looked up by name on source; those source lacks keep their value.
-            foreach (var targetField in target.GetType().GetProperties(BindingFlags.Instance | BindingFlags.SetField | BindingFlags.SetProperty | BindingFlags.Public))
+            foreach (var targetProperty in target.GetType().GetProperties(BindingFlags.Instance | BindingFlags.SetField | BindingFlags.SetProperty | BindingFlags.Public))
             {
-                var sourceField = source.GetType().GetProperty(targetField.Name);
+                var sourceProperty = source.GetType().GetProperty(targetProperty.Name);
 
-                if ( targetField.CanWrite && sourceField != null)
-                    targetField.SetValue(target, sourceField.GetValue(source,null),null);
+                if ( targetProperty.CanWrite && sourceProperty != null)
+                    targetProperty.SetValue(target, sourceProperty.GetValue(source,null),null);
                     
             }
 

@@ -155,20 +155,19 @@ namespace Talrora.Semaphore
             var ticks = DateTime.Now.AddMilliseconds(timeout);
 
             while (!retval
-                && (DateTime.Now < ticks || timeout == -1 || timeout == 0))
+                && (DateTime.Now < ticks || timeout == WaitInfinite || timeout == 0))
             {
                 try
                 {
                     var filename = Path.Combine(RootFolder, name);
                     Directory.CreateDirectory(Path.GetDirectoryName(filename));
-                    FileStream stream = null;
                     // A second acquire of a held name fails here with IOException, because the
                     // open handle denies write sharing.
-                    stream = new FileStream(filename, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.Read);
+                    var stream = new FileStream(filename, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.Read);
 
-                    DateTime lastCreatedAt = recreateSeconds == 0 ? DateTime.MaxValue : DateTime.Now.AddSeconds(recreateSeconds);
+                    DateTime reCreateAt = recreateSeconds == 0 ? DateTime.MaxValue : DateTime.Now.AddSeconds(recreateSeconds);
 
-                    lock (m_locks) m_locks.Add(new LockInfo { FileName = filename, RecreateSeconds = recreateSeconds, ReCreateAt = lastCreatedAt, Stream = stream });
+                    lock (m_locks) m_locks.Add(new LockInfo { FileName = filename, RecreateSeconds = recreateSeconds, ReCreateAt = reCreateAt, Stream = stream });
                     retval = true;
                 }
                 catch (IOException)

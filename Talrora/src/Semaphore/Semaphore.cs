@@ -54,9 +54,9 @@ namespace Talrora.Semaphore
             protected set
             {
                 // HealthChanged fires only when the value actually flips, not on every assignment.
-                var ev = !(m_healthy == value);
+                var changed = m_healthy != value;
                 m_healthy = value;
-                if (ev)
+                if (changed)
                 {
                     HealthChanged?.Invoke(this, new EventArgs());
                 }

@@ -18,7 +18,7 @@ namespace Talrora.Device.Serial
         public Parity Parity { get; set; }
 
         /// <summary>
-        /// JsonStringEnumConverter dose not work with StopBits
+        /// JsonStringEnumConverter does not work with StopBits
         /// </summary>
         [JsonConverter(typeof(StopBitsConverter))]
         public StopBits StopBits { get; set; }
