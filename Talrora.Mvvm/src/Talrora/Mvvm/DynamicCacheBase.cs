@@ -47,7 +47,7 @@ namespace Talrora.Mvvm
 
         private DateTime m_lastStoreDataTime;
 
-        private DateTime m_lastSucessfulRefresh;
+        private DateTime m_lastSuccessfulRefresh;
 
         #endregion
 
@@ -176,8 +176,7 @@ namespace Talrora.Mvvm
 
         protected virtual async Task RefreshDataAsync(CancellationToken cancellationToken)
         {
-            IEnumerable<TModel> data = null;
-            data = await RequestDataAsync(cancellationToken);
+            var data = await RequestDataAsync(cancellationToken);
 
             if (cancellationToken.IsCancellationRequested)
             {
@@ -195,7 +194,7 @@ namespace Talrora.Mvvm
             }
             else
             {
-                m_lastSucessfulRefresh = DateTime.UtcNow;
+                m_lastSuccessfulRefresh = DateTime.UtcNow;
             }
 
             if (data == null)
@@ -206,10 +205,10 @@ namespace Talrora.Mvvm
             var items = data.ToList();
             // These are the cached items whose key is missing from the new data, so a non-null
             // empty result clears the cache.
-            var refreshedItemKeys =
+            var missingItems =
                 ItemCache.Items.Where(p => !items.Any(np => m_keySelector(p).Equals(m_keySelector(np)))).ToList();
 
-            ItemCache.RemoveKeys(refreshedItemKeys.Select(k => m_keySelector(k)));
+            ItemCache.RemoveKeys(missingItems.Select(k => m_keySelector(k)));
 
             foreach (var item in items)
             {
@@ -232,7 +231,7 @@ namespace Talrora.Mvvm
             // last store. For example, after a store at time t, the next store needs more than
             // t+300 s to have passed and a non-null request result after t.
             if ((DateTime.UtcNow - m_lastStoreDataTime).TotalSeconds > StoreCacheIntervalSeconds &&
-                m_lastSucessfulRefresh > m_lastStoreDataTime)
+                m_lastSuccessfulRefresh > m_lastStoreDataTime)
             {
                 try
                 {

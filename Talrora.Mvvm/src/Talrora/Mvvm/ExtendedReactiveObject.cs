@@ -39,8 +39,7 @@ namespace Talrora.Mvvm
         /// </summary>
         protected T GetOrDefault<T>(T defaultValue = default, [CallerMemberName] string name = null)
         {
-            var value = m_propertyBag.GetOrAdd(name, _ => defaultValue);
-            return (T)value;
+            return (T)m_propertyBag.GetOrAdd(name, _ => defaultValue);
         }
 
         protected void RaiseAndSetIfChanged(object value, [CallerMemberName] string name = null)

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace Talrora.Mvvm
 {
-    [Obsolete("User StopOnDisposeTask in Common")]
+    [Obsolete("Use StopOnDisposeTask in Common")]
     internal sealed class StopOnDispose : IDisposable
     {
         private AutoResetEvent m_forceRunEvent;

@@ -173,11 +173,11 @@ namespace Talrora.Mvvm.Navigation
         {
             m_pageHost.EnsureViewModelResource(viewModelType);
 
-            Boolean poped = m_viewStack.TryPop(out ViewModelStackEntry? stackEntry);
+            Boolean popped = m_viewStack.TryPop(out ViewModelStackEntry? stackEntry);
             // The current page ends with result None here, whereas the popped entry receives
             // dialogResult.
             var vm = Goto(viewModelType, false);
-            if (poped)
+            if (popped)
             {
                 InternalEndLife(stackEntry!.ViewModel, stackEntry.Subject, dialogResult);
             }
