@@ -109,12 +109,9 @@ namespace Talrora.Patterns.ArgumentChecking
 			// ArgumentNullException.
 			ArgumentNotNull(argument, argumentName);
 
-			var defaultValue = default(T);
 			// Runs only after the null check, so a boxed null never reaches Equals; for reference
 			// types default is null and this compares against null, which is never equal here.
-			var isDefaultValue = argument.Equals(defaultValue);
-
- 			if (isDefaultValue)
+			if (argument.Equals(default(T)))
                  throw new ArgumentOutOfRangeException(argumentName, "Default value is not a valid value");
         }
     }
