@@ -41,8 +41,8 @@ namespace Ixsalix.Waiter
             // name share one change tracker.
             builder.Services.AddScoped<IWaiterDbContext>(sp => sp.GetRequiredService<WaiterDbContext>());
 
-            // MainPage is passed separately, apparently as a view to treat apart from the assembly
-            // scan.
+            // MainPage is registered as a singleton; the other pages and all view models as
+            // transients.
             builder.Services.RegisterViews(typeof(App).Assembly, new[] { typeof(MainPage) });
 
             builder.Services.AddHttpClient<IShiftProductsClient, ShiftProductsClient>((serviceProvider, client) =>

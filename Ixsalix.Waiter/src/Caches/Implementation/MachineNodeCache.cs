@@ -31,10 +31,10 @@ public sealed class MachineNodeCache: DynamicCacheBase<MachineNodeModel, string>
     {
         // Read before base.Start() changes Started, so the packet subscription is made only on the
         // first start, not once per call.
-        var prepareTimer = !Started;
+        var firstStart = !Started;
         var retVal = base.Start();
 
-        if (prepareTimer)
+        if (firstStart)
         {
             m_packetListener.Connect(UdpPacketSignature.MachineStatus)
                 .Subscribe(s =>
