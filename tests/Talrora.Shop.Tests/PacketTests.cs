@@ -18,7 +18,7 @@ public class PacketTests
     {
         var listener = new PacketListener(new UdpOptions { TerminalName = "test", Ipv4Address = "224.0.0.111", Port = port }, "127.0.0.1");
         // The listener subscribes to its socket on a background task and drops what it reads before
-        // that, so probe until one gets through.
+        // that, so probe until one gets through; a later probe may still arrive after that.
         var ready = listener.Connect().FirstAsync().ToTask();
         while (!ready.Wait(500)) Datagrams.Send(new UdpPacket(Other, "probe", null), port);
         return listener;
@@ -28,7 +28,7 @@ public class PacketTests
     public async Task The_listener_publishes_datagrams_sent_to_its_address_and_filters_by_signature()
     {
         using var listener = Listener(41101);
-        var all = listener.Connect().Take(2).ToList().Timeout(TimeSpan.FromSeconds(5)).ToTask();
+        var all = listener.Connect().Where(p => p.TerminalName != "probe").Take(2).ToList().Timeout(TimeSpan.FromSeconds(5)).ToTask();
         var status = listener.Connect(UdpPacketSignature.MachineStatus).FirstAsync().Timeout(TimeSpan.FromSeconds(5)).ToTask();
 
         // A datagram that is not a packet is dropped and the listener goes on.
